@@ -235,7 +235,7 @@ namespace EvnoRo.GrammarChecking.MSWord
                 try
                 {
                     VerifyISOCodeAndPrepareToCheck(pSentence, isoCode);
-                    result =  m_Document.ContentIsContainsGrammarError();
+                    result =  !m_Document.ContentIsContainsGrammarError();
                 }
                 catch (Exception exception)
                 {

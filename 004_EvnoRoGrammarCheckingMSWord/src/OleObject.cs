@@ -79,7 +79,7 @@ namespace EvnoRo.GrammarChecking.MSWord
 
             try
             {
-                var newObject = Activator.CreateInstance(Type.GetTypeFromProgID(progId));
+                var newObject = Microsoft.VisualBasic.Interaction.CreateObject(progId);
                 result = (newObject != null ? new OleObject(newObject) : null);
             }
             catch
