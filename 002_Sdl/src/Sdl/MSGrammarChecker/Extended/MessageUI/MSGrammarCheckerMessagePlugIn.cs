@@ -35,12 +35,12 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                         targetSegment = (ISegment)bilingualDocument.Target.GetSegment(grmChkMssgData.ParagrahUnitId.Value, grmChkMssgData.SegmentId.Value).Segment.Clone();
                 }
                 if (grmChkMssgData == null)
-                    mucReturn = new MsGrammarCheckerMessage(messageEventArgs, targetSegment, bilingualDocument.Target.ParentDocument.DocumentProperties.TargetLanguage.IsoAbbreviation);
+                    mucReturn = new MsGrammarCheckerMessageUi(messageEventArgs, targetSegment, bilingualDocument.Target.ParentDocument.DocumentProperties.TargetLanguage.IsoAbbreviation);
                 else
-                    mucReturn = new MSGrammarCheckerMessageSingl(messageEventArgs, targetSegment, bilingualDocument.Target.ParentDocument.DocumentProperties.TargetLanguage.IsoAbbreviation);
+                    mucReturn = new MSGrammarCheckerMessageUISingl(messageEventArgs, targetSegment, bilingualDocument.Target.ParentDocument.DocumentProperties.TargetLanguage.IsoAbbreviation);
             }
             else
-                mucReturn = new MessageInfo(messageEventArgs);//Plugin information
+                mucReturn = new MsgInfo(messageEventArgs);//Plugin information
             return mucReturn;
         }
 

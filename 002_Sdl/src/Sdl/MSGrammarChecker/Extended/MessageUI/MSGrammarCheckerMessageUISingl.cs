@@ -104,6 +104,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
 
                                         countSim = countSim - (sText.Length - nStrPos);
                                         ISOITem.Properties.Text = sText.Substring(0, nStrPos);
+                                        nRangeNum = nRangeNum + 1;
+                                        nStrPos = 0;
                                         while (nRangeNum < ITexts.Count)
                                         {
                                             ISOITem = ITexts[nRangeNum];

@@ -148,6 +148,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                             // beyond this range.
                                             numchar -= Properties_Text.Length - destPos;
                                             textRange.Properties.Text = Properties_Text.Substring(0, destPos);
+                                            srcPos++;
+                                            destPos = 0;
                                             while (srcPos < textRanges.Count)
                                             {
                                                 textRange = textRanges[srcPos];
