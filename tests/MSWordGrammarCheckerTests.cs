@@ -54,13 +54,27 @@ namespace Tests
             Assert.Null(Manager.GetChecker("xx-XX"));
         }
 
+        private static MSApplicationWrapper GetApplication(MSWordGrammarCheckerWrapper wrapper)
+        {
+            return (MSApplicationWrapper)typeof(MSWordGrammarCheckerWrapper).GetField("m_Application", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wrapper);
+        }
+
+        [Fact]
+        public void TheUsersGrammarOptionIsKeptAroundACheck()
+        {
+            var wrapper = new MSWordGrammarCheckerWrapper();
+            var options = GetApplication(wrapper).OLEObject.GetOleProperty("Options");
+            options.SetProperty("CheckGrammarAsYouType", false);
+            Assert.Single(wrapper.CheckSentence("He saw the the cat.", "en-US"));
+            Assert.False(options.GetProperty<bool>("CheckGrammarAsYouType"));
+        }
+
         [Fact]
         public void WordIsRecoveredWhenItIsLost()
         {
             var wrapper = new MSWordGrammarCheckerWrapper();
             Assert.NotNull(wrapper.CheckSentence("He saw the the cat.", "en-US"));
-            var application = (MSApplicationWrapper)typeof(MSWordGrammarCheckerWrapper).GetField("m_Application", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wrapper);
-            application.OLEObject.Call("Quit", false);
+            GetApplication(wrapper).OLEObject.Call("Quit", false);
 
             Assert.Single(wrapper.CheckSentence("He saw the the cat.", "en-US"));
         }
