@@ -207,6 +207,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSegmentControlFixesAcrossATag()
+        {
+            var document = CreateDocument();
+            using (var form = new Form())
+            {
+                var control = (MsGrammarCheckerMessageUi)new MSGrammarCheckerMessagePlugIn().CreateMessageControl(null, Verify(document, s => s.ShowErrDesc = false)[0], document, null, null);
+                form.Controls.Add(control);
+                form.Show();
+                Field<ListView>(control, "tb_ErrorDetails").Items[1].Selected = true;
+                Field<Button>(control, "btnApply").PerformClick();
+                Assert.Equal("the ", ((IText)((ITagPair)control.EditedSegment[1])[0]).Properties.Text);
+                Assert.Equal("cat.", ((IText)control.EditedSegment[2]).Properties.Text);
+            }
+        }
+
+        [Fact]
         public void TheSettingsPageShowsAndStoresTheSettings()
         {
             var bundle = new SettingsBundle();
