@@ -35,7 +35,8 @@ namespace Example
         [STAThread]
         public static int Main(string[] args)
         {
-            string language = args.Length > 2 && args[0] != "show" || args.Length > 3 ? args.Last() : "en-US";
+            int languageIndex = args.Length > 0 && args[0] == "show" ? 3 : 2;
+            string language = args.Length > languageIndex ? args[languageIndex] : "en-US";
             if (args.Length >= 2 && args[0] == "verify")
             {
                 BilingualDocument document = ReadDocument(args[1], language);

@@ -87,16 +87,13 @@ namespace Sdl.DesktopEditor.EditorApi
 
     public class TextMark : ITextMark
     {
-        public TextMark(ContentRange range, TextMarkLayer layer, SquigglyLinePainter painter)
+        public TextMark(ContentRange range, SquigglyLinePainter painter)
         {
             Range = range;
-            Layer = layer;
             Painter = painter;
         }
 
         public ContentRange Range { get; private set; }
-
-        public TextMarkLayer Layer { get; private set; }
 
         public SquigglyLinePainter Painter { get; private set; }
     }

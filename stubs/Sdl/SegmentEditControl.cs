@@ -60,7 +60,7 @@ namespace Sdl.DesktopEditor.BasicControls
 
         public ITextMark AddTextMark(ContentRange range, TextMarkLayer layer, SquigglyLinePainter painter)
         {
-            TextMark mark = new TextMark(range, layer, painter);
+            TextMark mark = new TextMark(range, painter);
             m_TextMarks.Add(mark);
             Invalidate();
             return mark;

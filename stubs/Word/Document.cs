@@ -126,7 +126,6 @@ namespace Word
 
         public bool NoProofing
         {
-            get { return m_Document.NoProofing.Skip(Start).Take(End - Start).All(b => b); }
             set
             {
                 for (int i = Start; i < End; i++)
@@ -138,7 +137,6 @@ namespace Word
 
         public int LanguageID
         {
-            get { return m_Document.LanguageID; }
             set { m_Document.LanguageID = value; }
         }
 
