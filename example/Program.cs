@@ -85,22 +85,37 @@ namespace Example
                 return;
             }
             UserControl control = plugIn.CreateMessageControl(null, message, document, null, null);
+            Form form = new Form { Text = message.Message, ClientSize = control.Size };
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
             if (control is ISegmentChangedAware segmentControl)
             {
+                Action putBack = () =>
+                {
+                    SegmentPair segmentPair = FindSegmentPair(document, segmentControl.TargetParagraphId, segmentControl.TargetSegmentId);
+                    segmentPair.Target = (ISegment)segmentControl.EditedSegment.Clone();
+                    WriteDocument(pFile, document);
+                    Console.WriteLine(WriteSegment(segmentPair.Target));
+                };
                 segmentControl.SegmentChanged += (sender, e) =>
                 {
                     if (segmentControl.HasSegmentChanged)
                     {
-                        SegmentPair segmentPair = FindSegmentPair(document, segmentControl.TargetParagraphId, segmentControl.TargetSegmentId);
-                        segmentPair.Target = (ISegment)segmentControl.EditedSegment.Clone();
-                        WriteDocument(pFile, document);
-                        Console.WriteLine(WriteSegment(segmentPair.Target));
+                        putBack();
                     }
                 };
+                // The host's Reset: gives up the changes made in the control
+                FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+                Button reset = new Button { Text = "Reset" };
+                reset.Click += (sender, e) =>
+                {
+                    segmentControl.ResetSegment();
+                    putBack();
+                };
+                buttons.Controls.Add(reset);
+                form.Controls.Add(buttons);
+                form.ClientSize = new Size(control.Width, control.Height + 36);
             }
-            Form form = new Form { Text = message.Message, ClientSize = control.Size };
-            control.Dock = DockStyle.Fill;
-            form.Controls.Add(control);
             Application.Run(form);
         }
 

@@ -120,6 +120,11 @@ namespace Sdl.DesktopEditor.BasicControls
             base.OnMouseDown(e);
         }
 
+        protected override bool IsInputChar(char charCode)
+        {
+            return true;
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
