@@ -200,7 +200,7 @@ namespace Example
             {
                 Match flags = Regex.Match(lines[i], @"^(\[(locked|100%|CM)\])*");
                 ParagraphUnit paragraphUnit = new ParagraphUnit(new ParagraphUnitId("pu" + (i + 1)));
-                SegmentPair segmentPair = new SegmentPair(new SegmentId((i + 1).ToString()), new Segment(), ReadSegment(lines[i].Substring(flags.Length)));
+                SegmentPair segmentPair = new SegmentPair(new SegmentId((i + 1).ToString()), ReadSegment(lines[i].Substring(flags.Length)));
                 segmentPair.Properties.IsLocked = flags.Value.Contains("[locked]");
                 segmentPair.Properties.MatchPercent = flags.Value.Contains("[100%]") ? 100 : 0;
                 segmentPair.Properties.IsContextMatch = flags.Value.Contains("[CM]");

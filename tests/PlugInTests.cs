@@ -46,7 +46,7 @@ namespace Tests
             for (int i = 0; i < targets.Length; i++)
             {
                 var unit = new ParagraphUnit(new ParagraphUnitId("pu" + (i + 1)));
-                unit.SegmentPairs.Add(new SegmentPair(new SegmentId((i + 1).ToString()), new Segment(), targets[i]));
+                unit.SegmentPairs.Add(new SegmentPair(new SegmentId((i + 1).ToString()), targets[i]));
                 document.ParagraphUnits.Add(unit);
             }
             document.ParagraphUnits[3].SegmentPairs[0].Properties.IsLocked = true;

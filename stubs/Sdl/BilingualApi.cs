@@ -364,16 +364,13 @@ namespace Sdl.FileTypeSupport.Framework.BilingualApi
 
     public class SegmentPair
     {
-        public SegmentPair(SegmentId id, ISegment source, ISegment target)
+        public SegmentPair(SegmentId id, ISegment target)
         {
             Properties = new SegmentPairProperties { Id = id };
-            Source = source;
             Target = target;
         }
 
         public SegmentPairProperties Properties { get; private set; }
-
-        public ISegment Source { get; set; }
 
         public ISegment Target { get; set; }
     }
