@@ -64,12 +64,23 @@ namespace Tests
             var mark = editControl.TextMarks.Single();
             Assert.Equal("saw the@4", At(mark.Range.Start));
             Assert.Equal(" the cat.@4", At(mark.Range.End));
+            Assert.Equal(System.Drawing.Color.Red, ((TextMark)mark).Painter.Color);
 
             editor.ClearTextMark();
             Assert.Empty(editControl.TextMarks);
 
             editor.AddTextMark(editor.SegmentTxt.GetLocation(7), editor.SegmentTxt.GetLocation(14), System.Drawing.Color.Red);
             Assert.Equal(" the cat.@4", At(editControl.TextMarks.Single().Range.End));
+
+            // a message's locations lie in the host's segment; the editor holds a copy with the same text twice
+            var segment = new Segment();
+            segment.Add(new Text("it it "));
+            segment.Add(new PlaceholderTag("<br/>"));
+            segment.Add(new Text("it it "));
+            editor.ReplaceDocumentSegment(segment);
+            var visitor = new SegmentVisitor(segment);
+            editor.AddTextMark(visitor.GetLocation(6), visitor.GetLocation(11), System.Drawing.Color.Red);
+            Assert.Same(editor.GetDocumentSegment()[2], ((IMarkupDataNode)editControl.TextMarks.Single().Range.Start.Node).Item);
         }
 
         [Fact]

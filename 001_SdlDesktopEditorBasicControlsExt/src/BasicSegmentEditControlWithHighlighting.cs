@@ -73,7 +73,7 @@ namespace Sdl.DesktopEditor.BasicControls.Extended
                         {
                             ContentRange r2 = new ContentRange(positionTo, positionFrom);
                             SquigglyLinePainter painter = new SquigglyLinePainter();
-                            painter.Color = System.Drawing.Color.Blue;
+                            painter.Color = pColor;
                             res = _editControl.AddTextMark(r2, TextMarkLayer.Background, painter);
                         }
                     }
@@ -157,6 +157,9 @@ namespace Sdl.DesktopEditor.BasicControls.Extended
                 if (node is IAbstractContainerNode containerNode)
                     contentNode = isBack ? containerNode.EndNode : containerNode.StartNode;
             }
+
+            if (contentNode == null)
+                return null;
 
             if (location.TextOffset > 0)
             {

@@ -33,7 +33,23 @@ namespace Sdl.DesktopEditor.BasicControls.Extended
 
             TextFindingVisitor baseFindingVisitor = new TextFindingVisitor();
             _item.AcceptVisitor(baseFindingVisitor);
-            return baseFindingVisitor.Content == targetString;
+            return baseFindingVisitor.Content == targetString && IsSamePlace(node.Item, _item);
+        }
+
+        /// <summary>
+        /// The same index at each level up to the segment: a segment may hold equal texts or tags
+        /// </summary>
+        private static bool IsSamePlace(IAbstractMarkupData pItem, IAbstractMarkupData pOther)
+        {
+            while (pItem != null && pOther != null && pItem.IndexInParent == pOther.IndexInParent)
+            {
+                if (pItem.Parent is ISegment || pOther.Parent is ISegment)
+                    return pItem.Parent is ISegment && pOther.Parent is ISegment;
+
+                pItem = pItem.Parent as IAbstractMarkupData;
+                pOther = pOther.Parent as IAbstractMarkupData;
+            }
+            return false;
         }
     }
 }
