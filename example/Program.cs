@@ -146,11 +146,7 @@ namespace Example
                 page.Cancel();
                 form.Close();
             };
-            reset.Click += (sender, e) =>
-            {
-                bundle.Reset();
-                page.ResetToDefaults();
-            };
+            reset.Click += (sender, e) => page.ResetToDefaults();
             buttons.Controls.AddRange(new Control[] { cancel, ok, reset });
             control.Dock = DockStyle.Fill;
             form.Controls.Add(control);

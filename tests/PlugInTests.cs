@@ -10,6 +10,7 @@ using Sdl.FileTypeSupport.Framework.IntegrationApi;
 using Sdl.FileTypeSupport.Framework.NativeApi;
 using Sdl.MSGrammarChecker.Extended;
 using Sdl.MSGrammarChecker.Extended.MessageUI;
+using Sdl.Verification.Api;
 using Xunit;
 
 namespace Tests
@@ -223,6 +224,27 @@ namespace Tests
         }
 
         [Fact]
+        public void BothControlsFixAtTheEndOfATextBeforeATag()
+        {
+            var document = CreateDocument();
+            document.ParagraphUnits[0].SegmentPairs[0].Target = CreateSegment("He ate a", " apple", ".");
+            foreach (var message in new[] { Verify(document)[0], Verify(document, s => s.ShowErrDesc = false)[0] })
+            {
+                using (var form = new Form())
+                {
+                    var control = new MSGrammarCheckerMessagePlugIn().CreateMessageControl(null, message, document, null, null);
+                    form.Controls.Add(control);
+                    form.Show();
+                    var list = Field<ListView>(control, "tb_ErrorDetails");
+                    list.SelectedIndices.Clear();
+                    list.Items[1].Selected = true;
+                    Field<Button>(control, "btnApply").PerformClick();
+                    Assert.Equal("He ate an", ((IText)((ISegmentChangedAware)control).EditedSegment[0]).Properties.Text);
+                }
+            }
+        }
+
+        [Fact]
         public void TheSettingsPageShowsAndStoresTheSettings()
         {
             var bundle = new SettingsBundle();
@@ -248,7 +270,6 @@ namespace Tests
             page.Cancel();
             Assert.False(group.skipContextMatchSegments);
 
-            group.Reset();
             page.ResetToDefaults();
             Assert.True(ui.ShowErrDesc);
             Assert.Equal(typeof(MSGrammarCheckerMain).Assembly.GetName().Version.ToString(), ui.Controls.Find("lblVersion", true)[0].Text);

@@ -121,17 +121,6 @@ namespace Sdl.Core.Settings
             return (T)group;
         }
 
-        /// <summary>
-        /// Gives every group its defaults again
-        /// </summary>
-        public void Reset()
-        {
-            foreach (SettingsGroup group in m_Groups.Values)
-            {
-                group.Reset();
-            }
-        }
-
         public void Save(string path)
         {
             File.WriteAllLines(path, m_Groups.SelectMany(g => g.Value.Values.Select(v => g.Key + "." + v.Key + "=" + v.Value)));

@@ -123,6 +123,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                 // is split to another Text.
                                 oneLen = oneLen - (txt.Length - index);
                                 mText.Properties.Text = txt.Substring(0, index);
+                                i++;
+                                index = 0;
                                 while (i < textRanges.Count)
                                 {
                                     mText = textRanges[i];
@@ -152,12 +154,12 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                             while (i < textRanges.Count)
                             {
                                 mText = textRanges[i];
-                                if (index + oneLen < (mText.Properties.Text.Length))
+                                if (index + oneLen <= (mText.Properties.Text.Length))
                                 {
                                     index += oneLen;
                                     break;
                                 }
-                                oneLen = oneLen - index;
+                                oneLen = oneLen + index;
                                 index = 0;
                                 oneLen = oneLen - mText.Properties.Text.Length;
                                 i++;
@@ -264,7 +266,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
             tb_ErrorDetails.SelectedIndex = 0;
             btnApply.Visible = AbilityApplyfix;
             tb_ErrorDetails.Enabled = true;
-            btnAbout.Visible = errDetail.ErrorDetails.AbilityAboutErr;
+            btnAbout.Visible = errDetail != null && errDetail.ErrorDetails.AbilityAboutErr;
         }
 
         private void tb_ErrorDetails_DoubleClick(object sender, EventArgs e)

@@ -147,9 +147,9 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                     {
                                         ISOITem = ITexts[nRangeNum];
 
-                                        if ((nStrPos + countSim) >= ISOITem.Properties.Text.Length)
+                                        if ((nStrPos + countSim) > ISOITem.Properties.Text.Length)
                                         {
-                                            countSim = countSim - nStrPos;
+                                            countSim = countSim + nStrPos;
                                             nStrPos = 0;
                                             countSim = countSim - ISOITem.Properties.Text.Length;
                                             nRangeNum = nRangeNum + 1;
@@ -423,7 +423,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
             this.tb_ErrorDetails.SelectedIndex = 0;
             this.btnApply.Visible = bApply;
             this.tb_ErrorDetails.Enabled = true;
-            this.btnAbout.Visible = sData.ErrorDetails.AbilityAboutErr;
+            this.btnAbout.Visible = sData != null && sData.ErrorDetails.AbilityAboutErr;
         }
 
         private void tb_ErrorDetails_DoubleClick(object sender, EventArgs e)

@@ -192,18 +192,19 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                     textRange.Properties.Text = Properties_Text.Substring(0, destPos) + diff.text + Properties_Text.Substring(destPos);
                                     destPos += numchar;
                                     break;
-                                // EQUAL only moves the position. While the run reaches the end of
-                                // the current range, it subtracts what was left there and steps to
-                                // the next range with destPos reset to 0; otherwise destPos moves
-                                // by numchar. Example: "ac", destPos 1, EQUAL "c": 1 + 1 >= 2, so
-                                // srcPos moves past the last range and the loop ends.
+                                // EQUAL only moves the position. While the run goes past the end
+                                // of the current range, it subtracts what was left there and steps
+                                // to the next range with destPos reset to 0; otherwise destPos moves
+                                // by numchar. Example: "ac", destPos 1, EQUAL "c": 1 + 1 is not
+                                // past 2, so destPos moves to the end of the range, where a
+                                // following INSERT appends.
                                 case Operation.EQUAL:
                                     while (srcPos < countTextRanges)
                                     {
                                         textRange = textRanges[srcPos];
-                                        if (destPos + numchar >= textRange.Properties.Text.Length)
+                                        if (destPos + numchar > textRange.Properties.Text.Length)
                                         {
-                                            numchar -= destPos;
+                                            numchar += destPos;
                                             destPos = 0;
                                             numchar -= textRange.Properties.Text.Length;
                                             srcPos++;

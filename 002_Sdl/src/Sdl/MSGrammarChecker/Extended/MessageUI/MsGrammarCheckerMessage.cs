@@ -253,6 +253,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                 {
                                     len -= sAllText.Length - pos;
                                     text.Properties.Text = sAllText.Substring(0, pos);
+                                    itag++;
+                                    pos = 0;
 
                                     // Перебор участков
                                     while (itag < texts.Count)
@@ -311,7 +313,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                     text = texts[itag];
 
                                     // Проверка выхода блока за рамки сегмента, включая пробелы
-                                    if (pos + len < text.Properties.Text.Length)
+                                    if (pos + len <= text.Properties.Text.Length)
                                     {
                                         // выходим за пределы блока - выравниваемся в блоке
                                         pos += len;
@@ -320,7 +322,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                     else
                                     {
                                         // двигаем участок с выравниванием в новых блоках
-                                        len -= pos;
+                                        len += pos;
                                         pos = 0;
                                         len -= text.Properties.Text.Length;
                                         itag++;
