@@ -52,6 +52,7 @@ namespace Tests
             Assert.DoesNotContain("ru-RU", wrapper.SupportedISOCodes);
             Assert.Null(Manager.GetChecker("ru-RU"));
             Assert.Null(Manager.GetChecker("xx-XX"));
+            Assert.Throws<EvnoRo.GrammarChecking.Api.SpellCheckerException>(() => wrapper.CheckSentence("He saw the the cat.", "ru-RU"));
         }
 
         private static MSApplicationWrapper GetApplication(MSWordGrammarCheckerWrapper wrapper)
@@ -66,6 +67,7 @@ namespace Tests
             var options = GetApplication(wrapper).OLEObject.GetOleProperty("Options");
             options.SetProperty("CheckGrammarAsYouType", false);
             Assert.Single(wrapper.CheckSentence("He saw the the cat.", "en-US"));
+            Assert.False(wrapper.IsValidSentence("He saw the the cat.", "en-US"));
             Assert.False(options.GetProperty<bool>("CheckGrammarAsYouType"));
         }
 

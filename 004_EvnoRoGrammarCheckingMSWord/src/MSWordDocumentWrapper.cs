@@ -200,6 +200,7 @@ namespace EvnoRo.GrammarChecking.MSWord
             try
             {
                 CloseDocument();
+                m_WordApplication.OnAppIsChangeEvent -= WordApplication_OnChange;
                 m_WordApplication = null;
             }
             catch (Exception e)

@@ -22,11 +22,15 @@ namespace EvnoRo.GrammarChecking.MSWord
                 {
                     lock (_listLanguagesAvailableToGrammarCheck)
                     {
-                        foreach (MSApplicationWrapper.WordLanguage wordLanguage in m_Application.fullListWordLanguages)
+                        // another thread may have filled it while this one waited
+                        if (_listLanguagesAvailableToGrammarCheck.Count == 0)
                         {
-                            if (wordLanguage.HasGrammarDictionaryInstalled)
+                            foreach (MSApplicationWrapper.WordLanguage wordLanguage in m_Application.fullListWordLanguages)
                             {
-                                _listLanguagesAvailableToGrammarCheck.Add(wordLanguage.ID, wordLanguage);
+                                if (wordLanguage.HasGrammarDictionaryInstalled)
+                                {
+                                    _listLanguagesAvailableToGrammarCheck.Add(wordLanguage.ID, wordLanguage);
+                                }
                             }
                         }
                     }
@@ -63,11 +67,15 @@ namespace EvnoRo.GrammarChecking.MSWord
             {
                 lock (_supportedISOLanguages)
                 {
-                    foreach (KeyValuePair<string, int> pair in ISOToWordTypeMapper.LanguageMappings)
+                    // another thread may have filled it while this one waited
+                    if (_supportedISOLanguages.Count == 0)
                     {
-                        if (ListOfLanguagesAvailableToGrammarCheck.Keys.Contains(pair.Value))
+                        foreach (KeyValuePair<string, int> pair in ISOToWordTypeMapper.LanguageMappings)
                         {
-                            _supportedISOLanguages.Add(pair.Key);
+                            if (ListOfLanguagesAvailableToGrammarCheck.Keys.Contains(pair.Value))
+                            {
+                                _supportedISOLanguages.Add(pair.Key);
+                            }
                         }
                     }
                 }
@@ -95,6 +103,7 @@ namespace EvnoRo.GrammarChecking.MSWord
             lock (this)
             {
                  List<clsGrammarError> result = null;
+                 int attempt = 0;
                  while (result == null)
                  {
                      try
@@ -104,6 +113,11 @@ namespace EvnoRo.GrammarChecking.MSWord
                      catch (Exception exception)
                      {
                          Log.Error(exception.Message);
+                         // one more attempt, which recovers a lost Word; a second failure goes to the caller
+                         if (++attempt > 1)
+                         {
+                             throw;
+                         }
                      }
                  }
                 return result.Count == 0 ?  null : result;
@@ -218,6 +232,7 @@ namespace EvnoRo.GrammarChecking.MSWord
             catch (Exception exception)
             {
                 Log.Error(exception.Message);
+                throw;
             }
             finally
             {
@@ -235,11 +250,16 @@ namespace EvnoRo.GrammarChecking.MSWord
                 try
                 {
                     VerifyISOCodeAndPrepareToCheck(pSentence, isoCode);
+                    m_Document.GrammarRecheckDocument(false);
                     result =  !m_Document.ContentIsContainsGrammarError();
                 }
                 catch (Exception exception)
                 {
                     Log.Error(exception.Message);
+                }
+                finally
+                {
+                    m_Application.RestoreCheckGrammarAsYouType();
                 }
             }
 

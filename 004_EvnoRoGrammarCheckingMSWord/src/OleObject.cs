@@ -82,8 +82,9 @@ namespace EvnoRo.GrammarChecking.MSWord
                 var newObject = Microsoft.VisualBasic.Interaction.CreateObject(progId);
                 result = (newObject != null ? new OleObject(newObject) : null);
             }
-            catch
+            catch (Exception e)
             {
+                Log.Error(e.Message);
                 result = null;
             }
 
