@@ -63,18 +63,18 @@ namespace Sdl.DesktopEditor.BasicControls.Extended
 
             if (pFrom != null)
             {
-                Position positionTo = GetMatchingPosition(pFrom);
-                if (positionTo != null)
+                Position positionFrom = GetMatchingPosition(pFrom);
+                if (positionFrom != null)
                 {
                     if (pUpTo != null)
                     {
-                        Position positionFrom = GetMatchingPosition(pUpTo);
-                        if (positionFrom != null)
+                        Position positionTo = GetMatchingPosition(pUpTo);
+                        if (positionTo != null)
                         {
-                            ContentRange r2 = new ContentRange(positionTo, positionFrom);
+                            ContentRange range = new ContentRange(positionFrom, positionTo);
                             SquigglyLinePainter painter = new SquigglyLinePainter();
                             painter.Color = pColor;
-                            res = _editControl.AddTextMark(r2, TextMarkLayer.Background, painter);
+                            res = _editControl.AddTextMark(range, TextMarkLayer.Background, painter);
                         }
                     }
                 }
@@ -104,7 +104,7 @@ namespace Sdl.DesktopEditor.BasicControls.Extended
 
         public void ClearTextMark()
         {
-            var editMarks = _editControl.TextMarks.ToList().ToArray();
+            var editMarks = _editControl.TextMarks.ToArray();
             for (int i = 0; i < editMarks.Length; i++)
             {
                 RemoveTextMark(editMarks[i]);
@@ -193,11 +193,11 @@ namespace Sdl.DesktopEditor.BasicControls.Extended
 
         public void MoveSelection(TextLocation fromLocation, TextLocation uptoLocation)
         {
-            Position location1 = GetMatchingPosition(fromLocation);
-            Position location2 = GetMatchingPosition(uptoLocation);
-            if (location1 != null && location2 != null)
+            Position positionFrom = GetMatchingPosition(fromLocation);
+            Position positionTo = GetMatchingPosition(uptoLocation);
+            if (positionFrom != null && positionTo != null)
             {
-                _editControl.Selection.MoveTo(new ContentRange(location1, location2));
+                _editControl.Selection.MoveTo(new ContentRange(positionFrom, positionTo));
             }
         }
 
