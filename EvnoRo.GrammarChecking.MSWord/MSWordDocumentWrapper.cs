@@ -84,7 +84,7 @@ namespace EvnoRo.GrammarChecking.MSWord
                 {
                     _document = AddDocument();
                     m_ID = _document.GetProperty<int>("DocID");
-                    Log.Info($"{"CheckConnectionToWord() - documentId"}, {m_ID}");
+                    Log.Info($"CheckConnectionToWord() - documentId, {m_ID}");
                 }
                 _document?.Call("Activate");
             }
@@ -97,9 +97,8 @@ namespace EvnoRo.GrammarChecking.MSWord
                     RecoverWordApplication();
                 }
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Exception exception = e;
                 Log.Error(exception.Message);
                 Console.WriteLine(exception.ToString());
                 if (exception.Message.Contains("COM target does not implement IDispatch"))
@@ -172,8 +171,7 @@ namespace EvnoRo.GrammarChecking.MSWord
 
         public bool ContentIsContainsGrammarError()
         {
-            var result = GetContentRange().GetOleProperty("GrammaticalErrors").GetProperty<int>("Count") > 0 ? true : false;
-            return result;
+            return GetContentRange().GetOleProperty("GrammaticalErrors").GetProperty<int>("Count") > 0;
         }
 
         public void ContentSetLanguage(MSApplicationWrapper.WordLanguage pLanguage)
@@ -225,19 +223,19 @@ namespace EvnoRo.GrammarChecking.MSWord
 
             var charactersInRange = GetContentRange().GetOleProperty("Characters");
 
-            int propertyCount = charactersInRange.GetProperty<int>("Count");
-            Log.Info($"FindHighlightingError(), propertyCount number {propertyCount}");
-            OleObject property;
-            OleObject property1 = null;
-            OleObject property2 = null;
+            int characterCount = charactersInRange.GetProperty<int>("Count");
+            Log.Info($"FindHighlightingError(), propertyCount number {characterCount}");
+            OleObject character;
+            OleObject firstCharacter = null;
+            OleObject lastCharacter = null;
             int i = 1;
             Log.Info("Informations from first while:");
             while (true)
             {
                 Log.Info($"counter number {i}");
-                Log.Info($"property Count  number {propertyCount}");
+                Log.Info($"property Count  number {characterCount}");
 
-                if (property1 != null)
+                if (firstCharacter != null)
                 {
                     Log.Info("oleObject1!= null");
                 }
@@ -245,40 +243,40 @@ namespace EvnoRo.GrammarChecking.MSWord
                 {
                     Log.Info("oleObject1==null");
                 }
-                if (i > propertyCount || property1 != null)
+                if (i > characterCount || firstCharacter != null)
                 {
                     Log.Info("If with break");
-                    Log.Info($"counter number {i} - property Count  number {propertyCount}");
+                    Log.Info($"counter number {i} - property Count  number {characterCount}");
                     break;
                 }
 
                 var item = new object[] { i };
-                property = new OleObject(charactersInRange.Call("Item", item));
+                character = new OleObject(charactersInRange.Call("Item", item));
 
-                property.Call("Select");
+                character.Call("Select");
                 if (m_Menu.IsForGrammarError(1))
                 {
 
-                    property1 = property;
-                    property.Call("Select");
+                    firstCharacter = character;
+                    character.Call("Select");
                 }
                 ++i;
             }
-            if (property1 != null)
+            if (firstCharacter != null)
             {
-                property2 = property1;
+                lastCharacter = firstCharacter;
                 Log.Info("Informations from if with oleObject2");
-                Log.Info($"counter number {i} - property Count  number {propertyCount}");
-                while (i <= propertyCount)
+                Log.Info($"counter number {i} - property Count  number {characterCount}");
+                while (i <= characterCount)
                 {
                     Log.Info($"Counter number {i}");
                     var item = new object[] { i };
-                    property = new OleObject(charactersInRange.Call("Item", item));
+                    character = new OleObject(charactersInRange.Call("Item", item));
 
-                    property.Call("Select");
+                    character.Call("Select");
                     if (m_Menu.IsForGrammarError(1))
                     {
-                        property2 = property;
+                        lastCharacter = character;
                         ++i;
                     }
                     else
@@ -287,17 +285,17 @@ namespace EvnoRo.GrammarChecking.MSWord
                     }
                 }
 
-                int end = property2.GetProperty<int>("End");
+                int end = lastCharacter.GetProperty<int>("End");
                 Log.Info($"End number {end}");
-                Log.Info($"Text length :{property2.GetProperty<string>("Text").Trim().Length}" );
-                if (property2.GetProperty<string>("Text").Trim().Length== 0)
+                Log.Info($"Text length :{lastCharacter.GetProperty<string>("Text").Trim().Length}" );
+                if (lastCharacter.GetProperty<string>("Text").Trim().Length== 0)
                 {
                     --end;
                     Log.Info($"Text contained only spaces,  property1 number,{end} " );
                 }
-                ge = new clsGrammarError(property1.GetProperty<int>("Start"), end);
+                ge = new clsGrammarError(firstCharacter.GetProperty<int>("Start"), end);
                 Log.Info($"Grammar error description count {ge.Description.Count}");
-                property1.Call("Select");
+                firstCharacter.Call("Select");
                 for (int i1 = 1; m_Menu.IsForGrammarError(i1); ++i1)
                 {
                     clsErrorDescription clsErrorDescription = new clsErrorDescription(m_Menu.GetErrorDescription(i1), m_Menu.AbilityApplyfix(i1));
@@ -306,7 +304,7 @@ namespace EvnoRo.GrammarChecking.MSWord
                     ge.AddDescription(clsErrorDescription);
                 }
 
-                property1.Call("Select");
+                firstCharacter.Call("Select");
                 ge.AbilityAboutErr = m_Menu.AbilityAboutError();
             }
 
@@ -369,11 +367,8 @@ namespace EvnoRo.GrammarChecking.MSWord
         {
             var content = GetDocument().GetOleProperty("Content");
 
-            var result = GetDocument().OleCall("Range", content.GetProperty<int>("Start"),
+            return GetDocument().OleCall("Range", content.GetProperty<int>("Start"),
                 content.GetProperty<int>("End") - m_LenEndEmptyTxtInContent);
-            
-            
-            return result;
         }
         public string GetContentText()
         {
@@ -396,9 +391,7 @@ namespace EvnoRo.GrammarChecking.MSWord
 
         public OleObject GetMenu(string pMenuName)
         {
-            OleObject result = new OleObject(GetDocument().GetProperty("CommandBars", pMenuName));
-
-            return result;
+            return new OleObject(GetDocument().GetProperty("CommandBars", pMenuName));
         }
 
         public void GrammarRecheckDocument( bool p_RestoreCheckGrammarAsYouType = true)
@@ -410,7 +403,7 @@ namespace EvnoRo.GrammarChecking.MSWord
             GetDocument().SetProperty("GrammarChecked", true);
             GetDocument().SetProperty("GrammarChecked", false);
 
-            object word1Sec = GetDocument().GetProperty("GrammaticalErrors");
+            GetDocument().GetProperty("GrammaticalErrors");
 
             while (!GetDocument().GetProperty<bool>("GrammarChecked"))
             {
@@ -418,7 +411,7 @@ namespace EvnoRo.GrammarChecking.MSWord
                 EnableHighlightingGrammarErrors();
 
                 Thread.Sleep(500);
-                word1Sec = GetDocument().GetProperty("GrammaticalErrors");
+                GetDocument().GetProperty("GrammaticalErrors");
             }
 
             if (p_RestoreCheckGrammarAsYouType)
@@ -447,10 +440,10 @@ namespace EvnoRo.GrammarChecking.MSWord
 
         private void RecoverWordApplication()
         {
-            var recoveringErrorNeverOcurred = true;
-            while (recoveringErrorNeverOcurred)
+            var retry = true;
+            while (retry)
             {
-                recoveringErrorNeverOcurred = false;
+                retry = false;
                 try
                 {
                     CloseLostDoc();
@@ -458,7 +451,7 @@ namespace EvnoRo.GrammarChecking.MSWord
                 catch (Exception exception)
                 {
                     Log.Error(exception.Message);
-                    recoveringErrorNeverOcurred = (exception.InnerException as COMException)?.ErrorCode == unchecked((int)0x8001010A);
+                    retry = (exception.InnerException as COMException)?.ErrorCode == unchecked((int)0x8001010A);
                 }
             }
 
@@ -466,10 +459,10 @@ namespace EvnoRo.GrammarChecking.MSWord
         }
         public void ResetNoProofing()
         {
-            SetNoProofigRange(GetContentRange(), false);
+            SetNoProofingRange(GetContentRange(), false);
         }
 
-        private void SetNoProofigRange(OleObject pRange, bool pVal = true)
+        private void SetNoProofingRange(OleObject pRange, bool pVal = true)
         {
             pRange.SetProperty("NoProofing", pVal);
             pRange.SetProperty("Text", pRange.GetProperty<string>("Text"));
@@ -483,7 +476,7 @@ namespace EvnoRo.GrammarChecking.MSWord
 
         public void SetNoProofing(int pFrom, int pUpto, bool pVal = true)
         {
-            SetNoProofigRange(GetDocument().OleCall("Range", pFrom, pUpto), pVal);
+            SetNoProofingRange(GetDocument().OleCall("Range", pFrom, pUpto), pVal);
         }
 
         public void SetTextForChecking(string pTxt)

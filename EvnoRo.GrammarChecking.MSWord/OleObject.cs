@@ -109,8 +109,7 @@ namespace EvnoRo.GrammarChecking.MSWord
         public object GetProperty(string propertyName)
         {
             CheckInternalObject();
-            var value = ObjectType.InvokeMember(propertyName, BindingFlags.GetProperty, null, _comObject, null);
-            return value;
+            return ObjectType.InvokeMember(propertyName, BindingFlags.GetProperty, null, _comObject, null);
         }
 
         public T GetProperty<T>(string propertyName)
@@ -121,8 +120,7 @@ namespace EvnoRo.GrammarChecking.MSWord
         public object GetProperty(string propertyName, object arg)
         {
             CheckInternalObject();
-            var value = ObjectType.InvokeMember(propertyName, BindingFlags.GetProperty, null, _comObject, new[] { arg });
-            return value;
+            return ObjectType.InvokeMember(propertyName, BindingFlags.GetProperty, null, _comObject, new[] { arg });
         }
 
         public static bool IsValid(OleObject oleObject)
@@ -137,8 +135,7 @@ namespace EvnoRo.GrammarChecking.MSWord
 
         public int Release()
         {
-            int result = _comObject == null ? 0 : Marshal.ReleaseComObject(_comObject);
-            return result;
+            return _comObject == null ? 0 : Marshal.ReleaseComObject(_comObject);
         }
 
         public void SetOleProperty(string propertyName, OleObject value)
