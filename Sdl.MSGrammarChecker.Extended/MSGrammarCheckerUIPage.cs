@@ -57,7 +57,7 @@ namespace Sdl.MSGrammarChecker.Extended
         public override void ResetToDefaults()
         {
             this._ControlSettings.Reset();
-            this._Control.skipLockedSegmentsCheckBox = this._ControlSettings.skipLockedSegments; ;
+            this._Control.skipLockedSegmentsCheckBox = this._ControlSettings.skipLockedSegments;
             this._Control.skipHundredPercentMatchSegmentsCheckBox = this._ControlSettings.skipHundredPercentMatchSegments;
             this._Control.skipContextMatchSegmentsCheckBox = this._ControlSettings.skipContextMatchSegments;
             this._Control.ShowErrDesc = this._ControlSettings.ShowErrDesc;

@@ -102,8 +102,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                     return;
 
                 var dmp = new DiffMatchPatch.diff_match_patch();
-                var diffs = new System.Collections.Generic.List<DiffMatchPatch.Diff>();
-                diffs = dmp.diff_main(segmentText, fixedSegment, false);
+                var diffs = dmp.diff_main(segmentText, fixedSegment, false);
 
                 int i = 0;
                 var index = 0;
@@ -251,7 +250,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                     a_Err.UptoLocation.ParagraphLocation, Color.Red);
             }
             MSGrammarCheckerMessageData errDetail = a_Err.ExtendedData as MSGrammarCheckerMessageData;
-            bool AbilityApplyfix = false;
+            bool abilityApplyfix = false;
             if (errDetail != null)
             {
                 m_GrammarError = errDetail.ErrorDetails;
@@ -259,12 +258,12 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                 {
                     tb_ErrorDetails.AddObject(desc);
                     if (desc.AbilityApplyfix == true)
-                        AbilityApplyfix = true;
+                        abilityApplyfix = true;
                 }
             }
             _originalSegment.Update();
             tb_ErrorDetails.SelectedIndex = 0;
-            btnApply.Visible = AbilityApplyfix;
+            btnApply.Visible = abilityApplyfix;
             tb_ErrorDetails.Enabled = true;
             btnAbout.Visible = errDetail != null && errDetail.ErrorDetails.AbilityAboutErr;
         }
@@ -277,15 +276,15 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
 
         private void tb_ErrorDetails_SelectedIndexChanged(object sender, EventArgs e)
         {
-            bool ImpFix = false;
-            var tmpSelEve = e as SelEventArgs;
-            if (tmpSelEve != null)
+            bool enableFix = false;
+            var selEventArgs = e as SelEventArgs;
+            if (selEventArgs != null)
             {
-                clsErrorDescription desc = tmpSelEve.SelectItem as clsErrorDescription;
+                clsErrorDescription desc = selEventArgs.SelectItem as clsErrorDescription;
                 if (desc != null)
-                    ImpFix = desc.AbilityApplyfix;
+                    enableFix = desc.AbilityApplyfix;
             }
-            btnApply.Enabled = ImpFix;
+            btnApply.Enabled = enableFix;
         }
 
         void UpdateTargetSegment(ISegment targetSegment)

@@ -79,15 +79,13 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                     if (fixedText != null)
                     {
                         DiffMatchPatch.diff_match_patch dmp = new DiffMatchPatch.diff_match_patch();
-                        List<DiffMatchPatch.Diff> diffs = new List<DiffMatchPatch.Diff>();
-                        diffs = dmp.diff_main(segmentText, fixedText, false);
+                        List<DiffMatchPatch.Diff> diffs = dmp.diff_main(segmentText, fixedText, false);
                         string sText;
 
                         int nRangeNum = 0;
                         int nStrPos = 0;
-                        IList<IText> ITexts = segmentVisitor.TextRanges;
-                        int nRangeCnt = ITexts.Count;
-                        IText ISOITem = ITexts[0];
+                        IList<IText> textRanges = segmentVisitor.TextRanges;
+                        IText textRange = textRanges[0];
 
 
 
@@ -98,22 +96,22 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                             switch (diff.operation)
                             {
                                 case DiffMatchPatch.Operation.DELETE:
-                                    sText = ISOITem.Properties.Text;
-                                    if ((diff.text.Length + nStrPos) > ISOITem.Properties.Text.Length)
+                                    sText = textRange.Properties.Text;
+                                    if ((diff.text.Length + nStrPos) > textRange.Properties.Text.Length)
                                     {
 
                                         countSim = countSim - (sText.Length - nStrPos);
-                                        ISOITem.Properties.Text = sText.Substring(0, nStrPos);
+                                        textRange.Properties.Text = sText.Substring(0, nStrPos);
                                         nRangeNum = nRangeNum + 1;
                                         nStrPos = 0;
-                                        while (nRangeNum < ITexts.Count)
+                                        while (nRangeNum < textRanges.Count)
                                         {
-                                            ISOITem = ITexts[nRangeNum];
+                                            textRange = textRanges[nRangeNum];
 
-                                            if (countSim >= ISOITem.Properties.Text.Length)
+                                            if (countSim >= textRange.Properties.Text.Length)
                                             {
-                                                countSim = countSim - ISOITem.Properties.Text.Length;
-                                                ISOITem.Properties.Text = "";
+                                                countSim = countSim - textRange.Properties.Text.Length;
+                                                textRange.Properties.Text = "";
                                                 if (countSim != 0)
                                                 {
                                                     nRangeNum = nRangeNum + 1;
@@ -123,35 +121,35 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                                 break;
                                             }
 
-                                            sText = ISOITem.Properties.Text;
-                                            ISOITem.Properties.Text = sText.Substring(countSim);
+                                            sText = textRange.Properties.Text;
+                                            textRange.Properties.Text = sText.Substring(countSim);
                                             break;
                                         }
                                     }
                                     else
                                     {
-                                        ISOITem.Properties.Text = sText.Substring(0, nStrPos) + sText.Substring(nStrPos + countSim);
+                                        textRange.Properties.Text = sText.Substring(0, nStrPos) + sText.Substring(nStrPos + countSim);
                                     }
 
                                     break;
 
                                 case DiffMatchPatch.Operation.INSERT:
-                                    sText = ISOITem.Properties.Text;
-                                    ISOITem.Properties.Text = sText.Substring(0, nStrPos) + diff.text + sText.Substring(nStrPos);
+                                    sText = textRange.Properties.Text;
+                                    textRange.Properties.Text = sText.Substring(0, nStrPos) + diff.text + sText.Substring(nStrPos);
                                     nStrPos = nStrPos + countSim;
 
                                     break;
 
                                 case DiffMatchPatch.Operation.EQUAL:
-                                    while (nRangeNum < ITexts.Count)
+                                    while (nRangeNum < textRanges.Count)
                                     {
-                                        ISOITem = ITexts[nRangeNum];
+                                        textRange = textRanges[nRangeNum];
 
-                                        if ((nStrPos + countSim) > ISOITem.Properties.Text.Length)
+                                        if ((nStrPos + countSim) > textRange.Properties.Text.Length)
                                         {
                                             countSim = countSim + nStrPos;
                                             nStrPos = 0;
-                                            countSim = countSim - ISOITem.Properties.Text.Length;
+                                            countSim = countSim - textRange.Properties.Text.Length;
                                             nRangeNum = nRangeNum + 1;
                                         }
                                         else
@@ -352,7 +350,6 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
             this._originalSegment.ClearTextMark();
             this._originalSegment.Update();
             this.SendBase_OnChange();
-            return;
         }
         
         public void ResetSegment()
@@ -389,7 +386,6 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
             {
                 this.SegmentChanged(this, null);
             }
-            return;
         }
 
         public event EventHandler<System.EventArgs> SegmentChanged;
@@ -437,9 +433,9 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
         private void tb_ErrorDetails_SelectedIndexChanged(object sender, EventArgs e)
         {
             bool bApply = false;
-            if ((e as SelEventArgs) != null)
+            if (e is SelEventArgs selEventArgs)
             {
-                clsErrorDescription itemDes_Err = (e as SelEventArgs).SelectItem as clsErrorDescription;
+                clsErrorDescription itemDes_Err = selEventArgs.SelectItem as clsErrorDescription;
                 if (itemDes_Err != null)
                     {
                     bApply = itemDes_Err.AbilityApplyfix;

@@ -111,9 +111,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                     {
                         // The false argument skips the diff-match-patch line-mode pre-pass, so the
                         // diff is computed character by character.
-                        var dmp1 = new diff_match_patch();
-                        var diffs = new List<Diff>();
-                        diffs = dmp1.diff_main(originalText, fixedText, false);
+                        var dmp = new diff_match_patch();
+                        var diffs = dmp.diff_main(originalText, fixedText, false);
                         // srcPos is the index of the current text range and destPos the offset
                         // inside it where the next run starts; both advance as runs are consumed,
                         // so the diffs must be replayed in their original order.
@@ -126,7 +125,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                         // Replay starts in the first range, so the segment must have at least one
                         // text range.
                         var textRange = textRanges[0];
-                        string Properties_Text;
+                        string rangeText;
 
                         foreach (var diff in diffs)
                         {
@@ -137,7 +136,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                 // where it is. Example: range "abc" after EQUAL "a" has destPos 1,
                                 // and DELETE "b" gives "a" + "c" = "ac".
                                 case Operation.DELETE:
-                                    Properties_Text = textRange.Properties.Text;
+                                    rangeText = textRange.Properties.Text;
                                     // When the deletion runs past the end of the current range,
                                     // the tail of this range is cut and the rest is taken from the
                                     // following ranges.
@@ -146,8 +145,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                         {
                                             // numchar now counts only what is left to delete
                                             // beyond this range.
-                                            numchar -= Properties_Text.Length - destPos;
-                                            textRange.Properties.Text = Properties_Text.Substring(0, destPos);
+                                            numchar -= rangeText.Length - destPos;
+                                            textRange.Properties.Text = rangeText.Substring(0, destPos);
                                             srcPos++;
                                             destPos = 0;
                                             while (srcPos < textRanges.Count)
@@ -171,8 +170,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                                 }
                                                 else
                                                 {
-                                                    Properties_Text = textRange.Properties.Text;
-                                                    textRange.Properties.Text = Properties_Text.Substring(numchar);
+                                                    rangeText = textRange.Properties.Text;
+                                                    textRange.Properties.Text = rangeText.Substring(numchar);
                                                     break;
                                                 }
                                             }
@@ -180,16 +179,16 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                                     }
                                     else
                                     {
-                                        textRange.Properties.Text = Properties_Text.Substring(0, destPos)
-                                                                    + Properties_Text.Substring(destPos + numchar);
+                                        textRange.Properties.Text = rangeText.Substring(0, destPos)
+                                                                    + rangeText.Substring(destPos + numchar);
                                     }
                                     break;
                                 // Splices the new text in at destPos and moves destPos past it, so
                                 // the next run starts after the inserted characters. Example: "ac"
                                 // with destPos 1 and INSERT "b" becomes "abc" with destPos 2.
                                 case Operation.INSERT:
-                                    Properties_Text = textRange.Properties.Text;
-                                    textRange.Properties.Text = Properties_Text.Substring(0, destPos) + diff.text + Properties_Text.Substring(destPos);
+                                    rangeText = textRange.Properties.Text;
+                                    textRange.Properties.Text = rangeText.Substring(0, destPos) + diff.text + rangeText.Substring(destPos);
                                     destPos += numchar;
                                     break;
                                 // EQUAL only moves the position. While the run goes past the end
@@ -614,8 +613,8 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                 }
 
                 lblCountError.Text = string.Format(PluginResources.Info_err_in_seg, pErrorNum, m_Errors.Count);
-                btnPrev.Enabled = pErrorNum > 1 ? true : false;
-                btnNext.Enabled = pErrorNum < m_Errors.Count ? true : false;
+                btnPrev.Enabled = pErrorNum > 1;
+                btnNext.Enabled = pErrorNum < m_Errors.Count;
 
                 _originalSegment.Update();
 
@@ -646,20 +645,20 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
         /// </summary>
         private void tb_ErrorDetails_SelectedIndexChanged(object sender, EventArgs e)
         {
-            bool       pAbilityApplyfix = false;
-            SelEventArgs selEventArgs          = e as SelEventArgs;
+            bool abilityApplyfix = false;
+            SelEventArgs selEventArgs = e as SelEventArgs;
             if (selEventArgs != null)
             {
-                var t = selEventArgs.SelectItem as clsErrorDescription;
-                if (t!=null)
+                var description = selEventArgs.SelectItem as clsErrorDescription;
+                if (description != null)
                 {
-                    pAbilityApplyfix = t.AbilityApplyfix;
+                    abilityApplyfix = description.AbilityApplyfix;
                 }
             }
 
             // Apply is enabled only when the event carries a clsErrorDescription that allows a
             // fix; any other argument type leaves it disabled.
-            btnApply.Enabled = pAbilityApplyfix;
+            btnApply.Enabled = abilityApplyfix;
         }
 
         /// <summary>
@@ -687,7 +686,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
         /// <summary>
         /// The message location, which is the source of TargetParagraphId and TargetSegmentId.
         /// </summary>
-        private FileTypeSupport.Framework.IntegrationApi.IMessageLocation m_FromLocation = null;
+        private IMessageLocation m_FromLocation = null;
         private int selNumError;
         private ISegment m_originalSegment;
         private SideBySideDocumentEditingViewWrapper m_SSDocEdit; // The document editing view

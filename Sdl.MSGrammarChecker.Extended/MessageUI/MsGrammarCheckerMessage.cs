@@ -225,8 +225,7 @@ namespace Sdl.MSGrammarChecker.Extended.MessageUI
                 {
                     // Разбивка строки преобразований на элементы оредактирования структуры
                     diff_match_patch dmp = new diff_match_patch();
-                    List<Diff> diff = new List<Diff>();
-                    diff = dmp.diff_main(sTarget, newText, false);
+                    List<Diff> diff = dmp.diff_main(sTarget, newText, false);
 
                     int itag = 0;
                     int pos = 0;
